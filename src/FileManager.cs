@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FileManager {
+
+	public static string GetFileContentFromResources(string fileResourcesPath)
+	{
+		TextAsset theObject = Resources.Load(fileResourcesPath) as TextAsset;
+		return theObject.text;
+	}
+}

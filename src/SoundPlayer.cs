@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class SoundPlayer : StateMachineBehaviour {
+
+    public int time;
+    public float delay;
+    public  AudioClip clip;
+    public bool isRepeatEnable;
+
+    override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        // time picks when the clip plays: 0 on state enter, 1 on state exit. Any other value never
+        // plays it.
+        if (time == 0)
+        {
+            AudioSource ad = animator.gameObject.GetComponent<AudioSource>();
+            ad.clip = clip;
+            ad.PlayDelayed(delay);
+        }
+        animator.SetBool("isRepeatEnable", isRepeatEnable);
+    }
+
+    override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        AudioSource ad = animator.gameObject.GetComponent<AudioSource>();
+
+        if (time == 1)
+        {
+            ad.clip = clip;
+            ad.PlayDelayed(delay);
+        }
+        if (!ad.isPlaying)
+        {
+            // When nothing is playing after exit, the animator parameter is set to the opposite of
+            // the field.
+            animator.SetBool("isRepeatEnable", !isRepeatEnable);
+        }
+
+    }
+}
