@@ -1,0 +1,39 @@
+// Stand-in for Unity's events (UnityEngine.Events): UnityAction and UnityEvent with runtime
+// listeners.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent
+	{
+		List<UnityAction> _calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) { _calls.Add(call); }
+		public void RemoveListener(UnityAction call) { _calls.Remove(call); }
+		public void RemoveAllListeners() { _calls.Clear(); }
+
+		public void Invoke()
+		{
+			foreach (UnityAction a in _calls.ToArray())
+				a();
+		}
+	}
+
+	public class UnityEvent<T0>
+	{
+		List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
+		public void RemoveAllListeners() { _calls.Clear(); }
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> a in _calls.ToArray())
+				a(arg0);
+		}
+	}
+}
