@@ -5,6 +5,6 @@ public class FileManager {
 	public static string GetFileContentFromResources(string fileResourcesPath)
 	{
 		TextAsset theObject = Resources.Load(fileResourcesPath) as TextAsset;
-		return theObject.text;
+		return theObject == null ? null : theObject.text;
 	}
 }

@@ -99,7 +99,7 @@ public class TileObject : MonoBehaviour
         // send letter from spawn
         if (_y == 8)
         {
-            TileObject upperTile = BoardManagerScript._spawnPointList[_x];
+            SpawnPointObject upperTile = BoardManagerScript._spawnPointList[_x];
             upperTile.SpawnALetter(_y);
             return;
         }

@@ -371,7 +371,7 @@ public class WordManagerScript : MonoBehaviour
 		}
 		return sum;
 	}
-	public void AddScore(int point, bool calledFromScoretypeObj, int wordLength)
+	public void AddScore(int point, bool calledFromScoretypeObj = false, int wordLength = 0)
 	{
         GameManager.AddScore(point, calledFromScoretypeObj, wordLength);
 	}
