@@ -11,7 +11,18 @@ using Xunit;
 /// </summary>
 public class ExampleSession
 {
-	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "wordgame-" + Path.GetRandomFileName());
+	static readonly string Root = Path.Combine(Path.GetTempPath(), "wordgame-tests");
+	public readonly string DataDir = Path.Combine(Root, Path.GetRandomFileName());
+	/// <summary>
+	/// Everything the program printed since the start.
+	/// </summary>
+	public string Printed = "";
+
+	static ExampleSession()
+	{
+		if (Directory.Exists(Root))
+			Directory.Delete(Root, true);
+	}
 
 	/// <summary>
 	/// files: name and content pairs written into the data folder before the start.
@@ -41,7 +52,7 @@ public class ExampleSession
 		});
 	}
 
-	static string Capture(Action action)
+	string Capture(Action action)
 	{
 		TextWriter old = Console.Out;
 		StringWriter output = new StringWriter();
@@ -54,6 +65,7 @@ public class ExampleSession
 		{
 			Console.SetOut(old);
 		}
+		Printed += output.ToString();
 		return output.ToString();
 	}
 }

@@ -335,7 +335,7 @@ public class LevelTests
 			Assert.Equal(7, Count(b, c => c == "#"));
 			all += seen + (seen.Contains("effect: starburst") ? "" : s.Run(Swipe(b, (x, y) => UnderSpecial(b, x, y)) ?? Swipe(b, (x, y) => 1), "wait 0.5"));
 		}
-		Assert.Contains("[audio] play StarBurst", all);
+		Assert.Contains("[audio] play StarBurst", s.Printed);
 		Assert.Matches("target [1-3]/3", all);
 		Assert.DoesNotContain("effect: starburst", s.Run("wait 1.8", "show"));
 
