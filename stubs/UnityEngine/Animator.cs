@@ -15,7 +15,6 @@ namespace UnityEngine
 			_name = name;
 		}
 
-		public bool IsName(string name) { return name == _name; }
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
@@ -87,10 +86,5 @@ namespace UnityEngine
 		public void SetTrigger(string name) { _parameters[name] = true; }
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 
-		public bool GetBool(string name)
-		{
-			object v;
-			return _parameters.TryGetValue(name, out v) && v is bool && (bool)v;
-		}
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		/// Android unless the host sets another.
 		/// </summary>
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static int targetFrameRate { get; set; } = -1;
 
 		public static void OpenURL(string url)
 		{
@@ -67,7 +66,6 @@ namespace UnityEngine
 		/// </summary>
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)StubHost.Now; } }
 
 		internal static void Advance()
 		{

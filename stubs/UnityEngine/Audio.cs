@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's audio: AudioClip and AudioSource; what plays and stops is
-// printed ("[audio] play <clip>"), unless muted or at volume 0.
+// printed ("[audio] play <clip>"), unless at volume 0.
 using System;
 
 namespace UnityEngine
@@ -27,8 +27,6 @@ namespace UnityEngine
 		[SerializeField]
 		float _volume = 1f;
 		[SerializeField]
-		bool _mute;
-		[SerializeField]
 		bool _loop;
 		bool _playing, _audible;
 		double _start;
@@ -36,7 +34,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get { return _clip; } set { _clip = value; } }
 		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
-		public bool mute { get { return _mute; } set { _mute = value; } }
 		public bool loop { get { return _loop; } set { _loop = value; } }
 
 		/// <summary>
@@ -49,7 +46,7 @@ namespace UnityEngine
 			_version++;
 			_playing = _clip != null && isActiveAndEnabled;
 			_start = StubHost.Now;
-			_audible = _playing && !_mute && _volume > 0;
+			_audible = _playing && _volume > 0;
 			if (_audible)
 				Console.WriteLine("[audio] play " + _clip.name);
 		}
@@ -68,11 +65,6 @@ namespace UnityEngine
 			StubHost.AddTimer(null, null, () => { if (version == _version && !_destroyed) Play(); }, delay, 0f);
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			if (clip != null && isActiveAndEnabled && !_mute && _volume * volumeScale > 0)
-				Console.WriteLine("[audio] play " + clip.name);
-		}
 
 		public void Stop()
 		{

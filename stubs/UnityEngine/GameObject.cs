@@ -215,16 +215,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject g in StubHost._gameObjects)
-			{
-				if (!g._destroyed && g._tag == tag && g.activeInHierarchy)
-					list.Add(g);
-			}
-			return list.ToArray();
-		}
 
 		internal void Collect(List<GameObject> list)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Input, read by the scripts during a frame; the host queues the
-// touches, clicks and keys (StubHost.Touch/Click/Key) and each frame takes the next of each.
+// touches and keys (StubHost.Touch/Key) and each frame takes the next of each.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -18,20 +17,17 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly Queue<Touch> _touches = new Queue<Touch>();
-		internal static readonly Queue<KeyValuePair<Vector2, bool>> _clicks = new Queue<KeyValuePair<Vector2, bool>>();
 		internal static readonly Queue<KeyCode> _keys = new Queue<KeyCode>();
 		static readonly Touch[] _none = new Touch[0];
 		static Touch[] _touchesNow = _none;
 		static Vector3 _mouse;
-		static bool _down, _up, _held;
+		static bool _down;
 		static KeyCode _key;
 
 		public static int touchCount { get { return _touchesNow.Length; } }
 		public static Touch GetTouch(int index) { return _touchesNow[index]; }
 		public static Vector3 mousePosition { get { return _mouse; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
-		public static bool GetMouseButton(int button) { return button == 0 && _held; }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == _key; }
 
 		/// <summary>
@@ -40,7 +36,7 @@ namespace UnityEngine
 		internal static void Next()
 		{
 			_touchesNow = _none;
-			_down = _up = false;
+			_down = false;
 			_key = KeyCode.None;
 			if (_touches.Count > 0)
 			{
@@ -48,15 +44,6 @@ namespace UnityEngine
 				_touchesNow = new Touch[] { t };
 				_mouse = t.position;
 				_down = t.phase == TouchPhase.Began;
-				_up = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
-				_held = !_up;
-			}
-			else if (_clicks.Count > 0)
-			{
-				KeyValuePair<Vector2, bool> c = _clicks.Dequeue();
-				_mouse = c.Key;
-				_down = _held = c.Value;
-				_up = !c.Value;
 			}
 			if (_keys.Count > 0)
 				_key = _keys.Dequeue();
@@ -65,10 +52,8 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			_touches.Clear();
-			_clicks.Clear();
 			_keys.Clear();
 			Next();
-			_held = false;
 		}
 	}
 }

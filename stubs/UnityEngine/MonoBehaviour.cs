@@ -110,7 +110,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { StubHost.AddTimer(this, methodName, null, time, 0f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StubHost.AddTimer(this, methodName, null, time, repeatRate); }
 		public void CancelInvoke() { StubHost._timers.RemoveAll(t => t._owner == this); }
 		public void CancelInvoke(string methodName) { StubHost._timers.RemoveAll(t => t._owner == this && t._method == methodName); }
 		public bool IsInvoking() { return StubHost._timers.Exists(t => t._owner == this); }
@@ -149,7 +148,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopAllCoroutines() { StubHost.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction

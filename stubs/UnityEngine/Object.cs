@@ -29,7 +29,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if ((object)c != null && (object)c._go != null) c._go._name = value; else _name = value; }
 		}
 
-		public int GetInstanceID() { return _id; }
 		public override int GetHashCode() { return _id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 

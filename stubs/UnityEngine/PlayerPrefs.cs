@@ -52,13 +52,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object v;
-			if (!Values.TryGetValue(key, out v))
-				return defaultValue;
-			return v is float ? (float)v : v is int ? (int)v : defaultValue;
-		}
 
 		public static string GetString(string key, string defaultValue = "")
 		{
@@ -67,14 +60,7 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
 
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Save();
-		}
 
 		public static void Save()
 		{

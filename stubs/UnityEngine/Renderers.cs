@@ -8,11 +8,8 @@ namespace UnityEngine
 	{
 		[SerializeField]
 		bool _enabled = true;
-		[SerializeField]
-		int _sortingOrder;
 
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		public int sortingOrder { get { return _sortingOrder; } set { _sortingOrder = value; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
@@ -149,11 +146,6 @@ namespace UnityEngine
 			return new Vector3((p.x - Screen.width / 2f) * UnitsPerPixel + c.x, (p.y - Screen.height / 2f) * UnitsPerPixel + c.y, p.z + c.z);
 		}
 
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
-		}
 	}
 
 	public static class Screen

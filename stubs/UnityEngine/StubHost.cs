@@ -15,7 +15,7 @@
 //   loading text shows for a frame). Time follows the wall clock.
 // - Run(seconds): frames at about 30 a second for that much wall time (stops on quit).
 // - Post(action): runs at the start of the next frame.
-// - Touch(pos, phase), Click(pos), Key(key): input queues, one event of each queue per frame.
+// - Touch(pos, phase), Key(key): input queues, one event of each queue per frame.
 //   A touch also moves the mouse as Unity's touch-to-mouse simulation does.
 // - Web: host name -> handler(url, form fields or null for GET) -> text (null: error "404").
 // - Reset(): a fresh start in the same process: every object is dropped (no OnDestroy), queues,
@@ -76,12 +76,6 @@ namespace UnityEngine
 		public static void Post(Action a) { _posts.Add(a); }
 		public static void Touch(Vector2 screenPos, TouchPhase phase) { Input._touches.Enqueue(new Touch { position = screenPos, phase = phase }); }
 		public static void Key(KeyCode key) { Input._keys.Enqueue(key); }
-
-		public static void Click(Vector2 screenPos)
-		{
-			Input._clicks.Enqueue(new KeyValuePair<Vector2, bool>(screenPos, true));
-			Input._clicks.Enqueue(new KeyValuePair<Vector2, bool>(screenPos, false));
-		}
 
 		public static void LoadScene(int index)
 		{

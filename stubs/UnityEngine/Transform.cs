@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal List<Transform> _children = new List<Transform>();
 
 		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
 		public Vector3 position
@@ -83,8 +82,6 @@ namespace UnityEngine
 			_localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
 		}
 
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int index) { return _children[index]; }
 		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
 		/// <summary>
