@@ -325,33 +325,30 @@ public class LevelTests
 	[Fact]
 	public void ASpecialAtTheBottomBurstsAndLevel3GivesTheMixBooster()
 	{
-		ExampleSession s = Play(3, 3, 6);
-		// FALL: words under the specials until one reaches the bottom (row 0 is off the board) and bursts.
-		string all = "";
-		for (int i = 0; i < 20 && !all.Contains("effect: starburst"); i++)
-		{
-			string seen = s.Run("show");
-			string[,] b = Board(seen);
-			Assert.Equal(7, Count(b, c => c == "#"));
-			all += seen + (seen.Contains("effect: starburst") ? "" : s.Run(Swipe(b, (x, y) => UnderSpecial(b, x, y)) ?? Swipe(b, (x, y) => 1), "wait 0.5"));
-		}
-		Assert.Contains("[audio] play StarBurst", s.Printed);
-		Assert.Matches("target [1-3]/3", all);
+		// FALL: specials on row 2 over ARI and KAR, held for their first 5 s; row 0 is off the board,
+		// so a special that falls to row 1 bursts and counts.
+		ExampleSession s = Play(3, 5.5, 6);
+		string[,] b = Board(s.Run("show"));
+		Assert.Equal(new[] { "@", "@", "@", "A", "R", "I", "K", "A", "R" }, new[] { b[1, 2], b[3, 2], b[5, 2], b[1, 1], b[2, 1], b[3, 1], b[4, 1], b[5, 1], b[6, 1] });
+		string show = s.Run("swipe 1 1 2 1 3 1", "wait 0.5", "show");
+		Assert.Contains("effect: starburst", show);
+		Assert.Contains("[audio] play StarBurst", show);
+		Assert.Contains("target 2/3", show);
+		Assert.Equal("@", Board(show)[5, 2]);
 		Assert.DoesNotContain("effect: starburst", s.Run("wait 1.8", "show"));
 
-		all = PlayToGoal(s, (b, x, y) => UnderSpecial(b, x, y));
-		Assert.Contains("LevelCompletedTitle: 3. Bölüm Tamamlandı!", all);
-		string[] lines = all.Split('\n').Where(l => l.StartsWith("player:")).ToArray();
-		int mix = int.Parse(Player(all).Split("mix ")[1].Split(',')[0]);
-		Assert.Contains("mix " + (mix - 1) + ",", lines[lines.Length - 2]);
+		int mix = int.Parse(Player(show).Split("mix ")[1].Split(',')[0]);
+		show = s.Run("swipe 4 1 5 1 6 1", "wait 9.8", "show");
+		Assert.Contains("LevelCompletedTitle: 3. Bölüm Tamamlandı!", show);
+		Assert.Contains("mix " + (mix + 1) + ",", Player(show));
 
 		// The mix booster shuffles the letters but the locked ones, and spends one.
 		s.Run("press LevelCompletedCloseButton", "wait 0.1", "press Level_6", "wait 2.6");
 		string[,] before = Board(s.Run("show"));
 		Assert.Equal(0, Count(before, c => c == "."));
-		string show = s.Run("press MixButton", "show");
+		show = s.Run("press MixButton", "show");
 		string[,] after = Board(show);
-		Assert.Contains("mix " + (mix - 1) + ",", Player(show));
+		Assert.Contains("mix " + mix + ",", Player(show));
 		Assert.NotEqual(before, after);
 		Assert.Equal(new[] { "S!", "K!", "T!", "L!", "A!", "E!" }, new[] { after[1, 6], after[5, 6], after[2, 4], after[4, 4], after[1, 2], after[5, 2] });
 	}
