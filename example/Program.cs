@@ -271,11 +271,9 @@ static class Program
 	static void Main(string[] args)
 	{
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
-		string data = Environment.GetEnvironmentVariable("WORDGAME_DATA");
+		// StubHost.DataPath is WORDGAME_DATA, else ./data.
 		int at = Array.IndexOf(args, "--data");
-		if (at >= 0 && at + 1 < args.Length)
-			data = args[at + 1];
-		Host.Start(Path.GetFullPath(string.IsNullOrEmpty(data) ? "data" : data));
+		Host.Start(Path.GetFullPath(at >= 0 && at + 1 < args.Length ? args[at + 1] : StubHost.DataPath));
 		string line;
 		while (!Host.Ended && (line = Console.ReadLine()) != null && Host.Execute(line))
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop: StubHost is not Unity's; it is how the host (the
 // example, the tests) plays Unity's part: it builds scenes, runs frames and feeds input.
 //
-// Host-facing API (see also /work/contract.md):
+// Host-facing API:
 // - DataPath: Application.persistentDataPath (env WORDGAME_DATA, else <cwd>/data; created on use).
 // - BuildScene(index): set by the host, builds the objects of a scene. While it runs, Awake and
 //   OnEnable wait (as Unity's scene load does, so the host can fill public fields first); they run
