@@ -48,7 +48,6 @@ public static class Host
 		DialogManagerScript.SetInvisible();
 		SuggestManager.pause = false;
 		SuggestManager.SetFound(false);
-		SetStatic(typeof(ChatDialog), "_messageArrayList", new List<ChatListItem>());
 		SetStatic(typeof(ReklamScript), "_banner", 0);
 		if (Facebook.Unity.FB.IsLoggedIn)
 			Facebook.Unity.FB.LogOut();

@@ -12,9 +12,9 @@ using UnityEngine.UI;
 public class ChatDialog : MonoBehaviour
 {
     /// <summary>
-    /// Static, so messages survive scene reloads and the last id keeps later fetches incremental.
+    /// The rows of this dialog; the last id keeps later fetches incremental.
     /// </summary>
-    static List<ChatListItem> _messageArrayList = new List<ChatListItem>();
+    List<ChatListItem> _messageArrayList = new List<ChatListItem>();
 
     public GameObject _messageScrollList;
     public ChatListItem _listItem;

@@ -450,6 +450,13 @@ public class FBConnectManagerScript : MonoBehaviour
 
 		_fBRequestsDialog.Close ();
 
+		// Handled rows leave the list and are hidden, so the badge counts what is left. They are
+		// not destroyed: the batches still read them.
+		foreach (FBRequestListItem item in _requestsArrayList.FindAll (row => row._tglBtn.isOn)) {
+			item.gameObject.SetActive (false);
+			_requestsArrayList.Remove (item);
+		}
+
 		SetRequestButtonNotifications ();
 	}
 
@@ -536,7 +543,7 @@ public class FBConnectManagerScript : MonoBehaviour
 		if (_life_receive_button_notification == null)
 			return;
 		
-		// The badge shows how many requests were fetched and is hidden at zero.
+		// The badge shows how many requests are left and is hidden at zero.
 		if (_requestsArrayList.Count > 0) {
 			_life_receive_button_notification.SetActive (true);
 			_life_receive_button_notification.GetComponentInChildren<TextMesh> (true).text = _requestsArrayList.Count.ToString();

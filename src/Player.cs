@@ -91,16 +91,9 @@ public class Player : MonoBehaviour
 	#endregion
 	#region public
 
-    FBConnectManagerScript FBManager;
-
 	void Start()
 	{
         Load();
-        GameObject FBManagerObject = GameObject.FindGameObjectWithTag("FBManager");
-        if (FBManagerObject != null)
-        {
-            FBManager = (FBConnectManagerScript)FBManagerObject.GetComponent(typeof(FBConnectManagerScript));
-        }
     }
 
     /// <summary>
@@ -179,8 +172,11 @@ public class Player : MonoBehaviour
             bf.Serialize(file, data);
             file.Close();
 
-            if (FBManager != null)
+            // The FBManager of the current scene; the player outlives the scene it started in.
+            GameObject FBManagerObject = GameObject.FindGameObjectWithTag("FBManager");
+            if (FBManagerObject != null)
             {
+                FBConnectManagerScript FBManager = (FBConnectManagerScript)FBManagerObject.GetComponent(typeof(FBConnectManagerScript));
                 FBManager.PostScore();
             }
         }

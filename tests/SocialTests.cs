@@ -95,6 +95,15 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void ASaveAfterTheMenuPostsTheLevelWhenTheServiceHasNone()
+	{
+		ExampleSession s = Start("facebook.json", Store("\"2001\":3", ""));
+		s.Run(LogIn);
+		Assert.Contains("[fb] score of Oyuncu: 1", s.Run(ToLevel1));
+		Assert.Contains("\"1000\": 1", File.ReadAllText(Path.Combine(s.DataDir, "facebook.json")));
+	}
+
+	[Fact]
 	public void AskingForLivesLogsInFirstThenAsksTheFriends()
 	{
 		ExampleSession s = Start("facebook.json", Store("", ""));
@@ -146,16 +155,21 @@ public class SocialTests
 		List<string[]> left = Requests(s);
 		Assert.Single(left, r => r[0] == "1000");
 		Assert.Equal(51, left.FindAll(r => r[1] == "life_response").Count);
+		// handled rows leave the badge and the dialog
+		Assert.Contains("RequestsBadgeText: 1\n", s.Run("show"));
+		Assert.Single(Regex.Matches(s.Run("press RequestsButton", "wait 0.3", "show"), "RequestName"));
 	}
 
 	[Fact]
 	public void ChatFetchesTheLevelsMessagesPostsAndRefreshesEveryTenSeconds()
 	{
 		ExampleSession s = Start("chat.json", "[{\"id\":1,\"level_no\":1,\"nick\":\"Ayşe\",\"fbId\":\"2001\",\"message\":\"Merhaba\",\"date\":\"\"},"
-			+ "{\"id\":2,\"level_no\":2,\"nick\":\"Mehmet\",\"fbId\":\"2002\",\"message\":\"Selam\",\"date\":\"\"}]");
+			+ "{\"id\":2,\"level_no\":2,\"nick\":\"Mehmet\",\"fbId\":\"2002\",\"message\":\"Selam\",\"date\":\"\"}]", "facebook.json", Store("\"1000\":2", ""));
 		string chat = Path.Combine(s.DataDir, "chat.json");
 		s.Run(LogIn);
-		s.Run(ToLevel1);
+		// the map adopts level 2 and posts it, which asks for publish permission
+		s.Run(ToMap);
+		s.Run("press FBConnectCloseButton", "press Level_1", "wait 1");
 		File.WriteAllText(chat, File.ReadAllText(chat).TrimEnd(']') + ",{\"id\":3,\"level_no\":1,\"nick\":\"Zeynep\",\"fbId\":\"2003\",\"message\":\"Yeni\",\"date\":\"\"}]");
 		string shown = s.Run("press ChatButton", "show");
 		Assert.Contains("ChatMessage: Merhaba", shown);
@@ -167,6 +181,9 @@ public class SocialTests
 		File.WriteAllText(chat, File.ReadAllText(chat).TrimEnd(']') + ",{\"id\":5,\"level_no\":1,\"nick\":\"Zeynep\",\"fbId\":\"2003\",\"message\":\"Sonra\",\"date\":\"\"}]");
 		Assert.DoesNotContain("Sonra", s.Run("wait 9", "show"));
 		Assert.Contains("ChatMessage: Sonra", s.Run("wait 1.2", "show"));
+		// another level's chat has its older messages
+		s.Run("press ChatCloseButton", "press SettingsButton", "press BackButton", "wait 1", "press Level_2", "wait 1");
+		Assert.Contains("ChatMessage: Selam", s.Run("press ChatButton", "show"));
 	}
 
 	[Fact]
