@@ -222,6 +222,7 @@ public class BoardManagerScript : MonoBehaviour {
 		}
 		SetRandomBlaster (1, 1);
 		Player.instance._featureLineBlasterCount--;
+		Player.instance.Save ();
 	}
 
 	#endregion

@@ -23,6 +23,7 @@ public class GoldMarketScript : MonoBehaviour {
 		if (!DialogManagerScript.IsDialogOpenable())
 						return;
 		DialogManagerScript.SetVisible ();
+		_coinCount.text = Player.instance._gold + "";
 		_anim.Play ("GoldMarketOpen");
 		AudioController.PlayDialogOpenS ();
 	}
@@ -30,6 +31,7 @@ public class GoldMarketScript : MonoBehaviour {
 	public void Open(MovesOverDialogScript movesOverDialog) {
 		DialogManagerScript.SetVisible ();
 		movesOverDialog.JustClose ();
+		_coinCount.text = Player.instance._gold + "";
 
 		_anim.Play ("GoldMarketOpen");
 		AudioController.PlayDialogOpenS ();

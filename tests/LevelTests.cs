@@ -7,23 +7,18 @@ using System.Text.Json;
 using Xunit;
 
 /// <summary>
-/// Level play (issue 4) through the example: fixed letters come from the level files; where a job
-/// needs words on the random part of the board, they are looked up in the game's word list.
+/// Level play (issue 4) through the example: the words swiped are fixed letters from the level
+/// files; a word the game picks (the hint) is checked against the game's word list.
 /// </summary>
 public class LevelTests
 {
-	static readonly HashSet<string> _words = new HashSet<string>(), _prefixes = new HashSet<string>();
+	static readonly HashSet<string> _words = new HashSet<string>();
 
 	static LevelTests()
 	{
 		string db = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "db_tr.json"));
 		foreach (JsonElement w in JsonDocument.Parse(db).RootElement.GetProperty("words").EnumerateArray())
-		{
-			string word = w.GetString();
-			_words.Add(word);
-			for (int i = 1; i <= word.Length; i++)
-				_prefixes.Add(word.Substring(0, i));
-		}
+			_words.Add(w.GetString());
 	}
 
 	/// <summary>
@@ -62,61 +57,6 @@ public class LevelTests
 		return b.Cast<string>().Count(cell);
 	}
 
-	/// <summary>
-	/// The swipe over a word of 3 or 4 letters on the board whose cells are worth the most (more
-	/// than 0), null when there is none.
-	/// </summary>
-	static string Swipe(string[,] b, Func<int, int, int> worth)
-	{
-		List<int[]> path = new List<int[]>(), best = null;
-		int top = 0;
-		void Walk(int x, int y, string word)
-		{
-			if (x < 0 || x > 6 || y < 0 || y > 8 || b[x, y] == null || ".#@".Contains(b[x, y][0]) || path.Exists(c => c[0] == x && c[1] == y)
-				|| !_prefixes.Contains(word += b[x, y][0]))
-				return;
-			path.Add(new[] { x, y });
-			int value = path.Sum(c => worth(c[0], c[1]));
-			if (path.Count >= 3 && _words.Contains(word) && value > top)
-			{
-				top = value;
-				best = new List<int[]>(path);
-			}
-			for (int i = 0; i < 9 && path.Count < 4; i++)
-				Walk(x + i % 3 - 1, y + i / 3 - 1, word);
-			path.RemoveAt(path.Count - 1);
-		}
-		for (int i = 0; i < 63; i++)
-			Walk(i % 7, i / 7, "");
-		return best == null ? null : "swipe " + string.Join(" ", best.Select(c => c[0] + " " + c[1]));
-	}
-
-	/// <summary>
-	/// Swipes the words worth the most until the goal is reached, then lets the level's end run
-	/// (blasters, then the dialog); returns all that was printed.
-	/// </summary>
-	static string PlayToGoal(ExampleSession s, Func<string[,], int, int, int> worth)
-	{
-		string all = "";
-		for (int i = 0; i < 25 && !all.Contains("dialogs: LevelCompletedText"); i++)
-		{
-			string[,] b = Board(all += s.Run("show"));
-			all += s.Run(Swipe(b, (x, y) => worth(b, x, y)) ?? Swipe(b, (x, y) => 1), "wait 0.6", "show");
-		}
-		return all + s.Run("wait 9.2", "show");
-	}
-
-	/// <summary>
-	/// A cell worth 1 for each special above it in its column (crushing it lets the special fall).
-	/// </summary>
-	static int UnderSpecial(string[,] b, int x, int y)
-	{
-		int n = 0;
-		for (int j = y + 1; j < 9; j++)
-			n += b[x, j] == "@" ? 1 : 0;
-		return n;
-	}
-
 	static string Player(string show)
 	{
 		return show.Split('\n').Last(l => l.StartsWith("player:"));
@@ -138,12 +78,14 @@ public class LevelTests
 		b = Board(s.Run("show"));
 		Assert.Equal(0, Count(b, c => c == "."));
 
-		// Level 8: locked letters on bubbles, bubbles under random letters, specials on fixed letters.
+		// Level 8: locked letters on bubbles, bubbles under fixed letters and an extra-point L; no
+		// specials, so nothing but its 6 bubbles counts towards its target of 6.
 		s.Run("press SceneLoader LoadScene 1", "wait 0.1", "press Level_8", "wait 0.5");
-		b = Board(s.Run("show"));
-		Assert.Equal(new[] { "E!o", "R!o", "@", "A", "@", "L" }, new[] { b[2, 4], b[4, 4], b[1, 7], b[1, 6], b[5, 7], b[5, 6] });
-		Assert.True(new[] { b[1, 2], b[5, 2], b[2, 1], b[4, 1] }.All(c => c.EndsWith("o")));
-		Assert.EndsWith("+", b[3, 2]);
+		string show = s.Run("show");
+		b = Board(show);
+		Assert.Equal(new[] { "E!o", "R!o", "Bo", "Ao", "L+", "Ko", "Ao" }, new[] { b[2, 4], b[4, 4], b[1, 2], b[2, 1], b[3, 2], b[4, 1], b[5, 2] });
+		Assert.Equal(0, Count(b, c => c == "@"));
+		Assert.Contains("target 0/6,", show);
 	}
 
 	[Fact]
@@ -253,6 +195,7 @@ public class LevelTests
 		// The gold market opens in its place and gives it back with the gold bought.
 		show = s.Run("press GameManager IncreaseMoves 4", "press MovesOverGoldButton", "show");
 		Assert.Contains("dialogs: GoldMarket\n", show);
+		Assert.Contains("GoldMarketCoins: 1\n", show);
 		show = s.Run("press Buy10Button", "press GoldMarketCloseButton", "show");
 		Assert.Contains("dialogs: MovesOverDialog\n", show);
 		Assert.Contains("MovesOverCoins: 11", show);
@@ -262,8 +205,13 @@ public class LevelTests
 	public void Level8GoalGivesTheBlasterBoosterWhichMakesOneBlaster()
 	{
 		ExampleSession s = Play(8);
-		// BUBBLE: a bubble under a crushed letter bursts and counts, so do specials at the bottom.
-		string all = PlayToGoal(s, (b, x, y) => (b[x, y].EndsWith("o") ? 3 : 0) + UnderSpecial(b, x, y));
+		// BUBBLE: a crushed letter bursts the bubble under it, a locked one too while it is only
+		// unlocked: ELA and ROL over the locked E and R, then BAL and KAR.
+		string all = s.Run("swipe 2 4 1 5 1 6", "wait 0.6", "swipe 4 4 5 5 5 6", "wait 0.6", "swipe 1 2 2 1 3 2", "wait 0.6",
+			"swipe 4 1 5 2 6 3", "wait 0.6", "show");
+		Assert.Contains("target 6/6, ", all);
+		Assert.Equal(0, Count(Board(all), c => c.EndsWith("o")));
+		all = s.Run("wait 9.2", "show");
 		Assert.Contains("LevelCompletedTitle: 8. Bölüm Tamamlandı!", all);
 		Assert.Contains(", blaster 1", Player(all));
 
@@ -278,6 +226,9 @@ public class LevelTests
 		Assert.Equal(blasters, Count(Board(show), c => c.Contains("-") || c.Contains("|")));
 		Assert.DoesNotContain("blasterCrush", show);
 		Assert.Contains(", blaster 0", Player(show));
+		// The spent blaster was saved.
+		s.Restart();
+		Assert.Contains(", blaster 0", Player(s.Run("show")));
 	}
 
 	[Fact]
