@@ -262,10 +262,11 @@ public class BoardManagerScript : MonoBehaviour {
 			}
 			bool c = false;
 			bool result = CreateBlaster (x, y, h, v, c, delay * (i+1));
-			if (!result) {
-				// A failed placement is retried; this loops without end if no eligible letter is
-				// left.
-				i--;
+			// A failed placement is retried on the following cells, each once; with no eligible
+			// letter left, this blaster is not placed.
+			for (int k = 1; !result && k < 63; k++) {
+				int cell = (y * 7 + x + k) % 63;
+				result = CreateBlaster (cell % 7, cell / 7, h, v, c, delay * (i+1));
 			}
 		}
 		return count * delay;
@@ -273,13 +274,16 @@ public class BoardManagerScript : MonoBehaviour {
 
 	public void SetRandomBlaster(bool h,bool v,bool c){
 		LetterObject letter = null;
-		// Keeps drawing cells until one holds an object; the cast assumes that object is a letter.
-		while (letter == null) {
-			int x = Random.Range (0, 7);
-			int y = Random.Range (0, 9);
-			letter = (LetterObject)_letterMatrix [x, y];
+		// From a random cell on, takes the first that holds a letter, each cell once; a board
+		// with no letter gets no blaster.
+		int x = Random.Range (0, 7);
+		int y = Random.Range (0, 9);
+		for (int k = 0; letter == null && k < 63; k++) {
+			int cell = (y * 7 + x + k) % 63;
+			letter = _letterMatrix [cell % 7, cell / 7] as LetterObject;
 		}
-		CreateBlaster (letter._x, letter._y, h, v, c, 0);
+		if (letter != null)
+			CreateBlaster (letter._x, letter._y, h, v, c, 0);
 	}
 
 	#endregion
@@ -317,10 +321,9 @@ public class BoardManagerScript : MonoBehaviour {
 	public LetterObject GetBlasterObject(){
 		for (int i = 0; i < 7; i++) {
 			for(int j = 0; j < 9; j++) {
-				// Scanning stops with null at the first non-letter object found, even if a blaster
-				// lies further on.
+				// Non-letter objects are skipped, so a blaster further on is still found.
 				if (_letterMatrix [i, j] != null && _letterMatrix [i, j]._objectType != BaseBoardObject.OBJECT_TYPE.LETTER) {
-					return  null;
+					continue;
 				}
 				if (_letterMatrix [i, j] != null && ((LetterObject)_letterMatrix [i, j]).IsBlaster()) {
 					return (LetterObject)_letterMatrix [i, j];

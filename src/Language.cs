@@ -106,9 +106,16 @@ public class Language : MonoBehaviour{
             }
             else
             {
-                // An over-represented letter is rejected and redrawn. The count rises only for the
+                // An over-represented letter is rejected and redrawn while a drawable letter is
+                // still under its share; when none is, it is accepted. The count rises only for the
                 // letter that is finally accepted.
-                return GetRandomLetter();
+                foreach (KeyValuePair<string, float> kvp in _lettersActualFreq)
+                {
+                    if ((Player.instance._playingLevelNo >= 67 || kvp.Key != "*") && GetLetterBoardFreq(kvp.Key) < kvp.Value)
+                        return GetRandomLetter();
+                }
+                _lettersBoardCount[returnLetter._letter]++;
+                return returnLetter;
             }
         }
         else

@@ -96,7 +96,7 @@ public class LetterObject : BaseBoardObject
     {
         _wordManager._lastEndedLetter = this;
 
-        if (_wordManager._lastBeganLetter == _wordManager._lastMovedLetter == _wordManager._lastEndedLetter)
+        if (_wordManager._lastBeganLetter == _wordManager._lastMovedLetter && _wordManager._lastMovedLetter == _wordManager._lastEndedLetter)
             return;
 
         // Letter Swiped
@@ -437,6 +437,8 @@ public class LetterObject : BaseBoardObject
 
                     if (Mathf.Abs(_x - i) == Mathf.Abs(_y - j))
                     {
+                        // To Prevent Infinite BlasterCrush
+                        ((LetterObject)BoardManagerScript._letterMatrix[i, j])._lineBlasterCorner = false;
                         ((LetterObject)BoardManagerScript._letterMatrix[i, j]).Crush();
                     }
                 }

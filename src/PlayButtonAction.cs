@@ -33,7 +33,7 @@ public class PlayButtonAction : MonoBehaviour
 		try{
 			if(File.Exists(Application.persistentDataPath + "/_story.dat")){
 				BinaryFormatter bf = new BinaryFormatter ();
-				FileStream file = File.Open (Application.persistentDataPath + "/_story.dat", FileMode.Open);
+				using FileStream file = File.Open (Application.persistentDataPath + "/_story.dat", FileMode.Open);
 				StoryAnimationManager.Data data = (StoryAnimationManager.Data)bf.Deserialize (file);
 				file.Close ();
 				return data.isStoryPassed;

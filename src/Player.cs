@@ -153,7 +153,7 @@ public class Player : MonoBehaviour
         try
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Create(Application.persistentDataPath + "/" + fileName);
+            using FileStream file = File.Create(Application.persistentDataPath + "/" + fileName);
 
             Data data = new Data();
             data.health = _health;
@@ -197,7 +197,7 @@ public class Player : MonoBehaviour
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new DataBinder();
-                FileStream file = File.Open(path, FileMode.Open);
+                using FileStream file = File.Open(path, FileMode.Open);
 
                 Data data = (Data)bf.Deserialize(file);
                 file.Close();

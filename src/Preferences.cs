@@ -82,7 +82,7 @@ public class Preferences : MonoBehaviour {
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/" + fileName);
+        using FileStream file = File.Create(Application.persistentDataPath + "/" + fileName);
 
         Data data = new Data();
         data.isMusicOn = isMusicOn;
@@ -98,10 +98,11 @@ public class Preferences : MonoBehaviour {
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new DataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/" + fileName, FileMode.Open);
-            // An empty file would make Deserialize throw, so it is treated as having no settings.
+            using FileStream file = File.Open(Application.persistentDataPath + "/" + fileName, FileMode.Open);
+            // An empty or unreadable file is treated as having no settings.
             if (file.Length == 0) { file.Close(); return; }
-            Data data = (Data)bf.Deserialize(file);
+            Data data;
+            try { data = (Data)bf.Deserialize(file); } catch (SerializationException) { return; }
             file.Close();
 
             isMusicOn = data.isMusicOn;

@@ -122,9 +122,9 @@ public class SpecialObject : BaseBoardObject
             }
             else
             {
-                // A piece in a middle column stops when the cell below is inactive and either
-                // diagonal below is also inactive.
-                if ((BoardManagerScript._tileMatrix[_x, _y - 1]._isActive == false && BoardManagerScript._tileMatrix[_x - 1, _y - 1]._isActive == false) || (BoardManagerScript._tileMatrix[_x, _y - 1]._isActive == false && BoardManagerScript._tileMatrix[_x + 1, _y - 1]._isActive == false))
+                // A piece in a middle column stops when the cell below and both diagonals below
+                // are inactive.
+                if (BoardManagerScript._tileMatrix[_x, _y - 1]._isActive == false && BoardManagerScript._tileMatrix[_x - 1, _y - 1]._isActive == false && BoardManagerScript._tileMatrix[_x + 1, _y - 1]._isActive == false)
                 {
                     Crush();
                     return;

@@ -38,7 +38,7 @@ public class StoryAnimationManager : MonoBehaviour
 		_ended = true;
 
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(Application.persistentDataPath + "/_story.dat");
+		using FileStream file = File.Create(Application.persistentDataPath + "/_story.dat");
 		Data data = new Data();
 		data.isStoryPassed = true;
 		bf.Serialize(file, data);

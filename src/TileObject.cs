@@ -225,6 +225,12 @@ public class TileObject : MonoBehaviour
         {
             LetterObject letter = (LetterObject)letterObject;
             TileObject tempWishedTile = _wishList[0];
+            // a locked letter stays, as CanSendLetter tells; the requester asks another tile
+            if (letter._isLocked)
+            {
+                RemoveFromWishList(tempWishedTile);
+                return;
+            }
              // move this letter as tempWishedTile
             letter.SetCoordinates(tempWishedTile._x, tempWishedTile._y);
 

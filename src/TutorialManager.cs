@@ -19,11 +19,11 @@ public class TutorialManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         Load();
-        // Finished tutorials and any level other than 1 drop the object; Destroy only takes effect
-        // at the end of the frame, so Step() below still runs once.
+        // Finished tutorials and any level other than 1 drop the object without a step.
         if (_isTutorialPassed || (Player.instance._playingLevelNo != 1))
         {
             Destroy(gameObject);
+            return;
         }
         // The first call moves _currStep from -1 to 0, which shows the guide, bubble and finger.
         Step();
@@ -56,7 +56,7 @@ public class TutorialManager : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Returns true whenever any 2D collider lies under the point, whichever object owns it.
+    /// Returns true when the 2D collider under the point belongs to the guide.
     /// </summary>
     bool IsTouchKaragoz(Vector2 pos)
     {
@@ -66,9 +66,10 @@ public class TutorialManager : MonoBehaviour {
 
         if (hit)
         {
+            TutorialKaragoz karagozObj = null;
             try
             {
-                TutorialKaragoz karagozObj = hit.transform.gameObject.GetComponent<TutorialKaragoz>();
+                karagozObj = hit.transform.gameObject.GetComponent<TutorialKaragoz>();
             }
             catch (System.Exception ex)
             {
@@ -76,7 +77,7 @@ public class TutorialManager : MonoBehaviour {
                 return false;
             }
             
-            return true;
+            return karagozObj != null;
         }
         return false;
     }
@@ -206,7 +207,7 @@ public class TutorialManager : MonoBehaviour {
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/_tutorials.dat");
+        using FileStream file = File.Create(Application.persistentDataPath + "/_tutorials.dat");
 
         Data data = new Data();
         data.isTutorialPassed = _isTutorialPassed;
@@ -219,12 +220,13 @@ public class TutorialManager : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/_tutorials.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            // The binder limits deserialization to the Data type; any other type in the file
-            // throws.
+            // The binder limits deserialization to the Data type; a file with any other type, or
+            // an unreadable one, counts as a tutorial not passed.
             bf.Binder = new DataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/_tutorials.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/_tutorials.dat", FileMode.Open);
 
-            Data data = (Data)bf.Deserialize(file);
+            Data data;
+            try { data = (Data)bf.Deserialize(file); } catch (SerializationException) { _isTutorialPassed = false; return; }
             file.Close();
 
             _isTutorialPassed = data.isTutorialPassed;

@@ -149,9 +149,9 @@ public class WordManagerScript : MonoBehaviour
             GameManager.IncreaseMoves();
             AddScore(0, false, _letterList.Count);
             int tileCount = _letterList.Count;
-            // With 5 or more letters the last tile survives, because SetAwardToLetter places a
+            // With 5 to 10 letters the last tile survives, because SetAwardToLetter places a
             // blaster at its position; e.g. a 6-letter word crushes 5 tiles.
-            if (tileCount > 4) // yakında award çıkacağı için son elemanı infinity yokedemeyiz, onun yerine çağah garanti çıkmıyor award harfine denk gelebilir
+            if (tileCount > 4 && tileCount < 11) // yakında award çıkacağı için son elemanı infinity yokedemeyiz, onun yerine çağah garanti çıkmıyor award harfine denk gelebilir
                 tileCount--;
             for(int i=0; i < tileCount; i++)
             {
@@ -193,7 +193,7 @@ public class WordManagerScript : MonoBehaviour
             GameManager.IncreaseMoves();
             AddScore(0, false, _letterList.Count);
             int tileCount = _letterList.Count;
-            if (tileCount > 4) // yakında award çıkacağı için son elemanı infinity yokedemeyiz, onun yerine çağah garanti çıkmıyor award harfine denk gelebilir
+            if (tileCount > 4 && tileCount < 11) // yakında award çıkacağı için son elemanı infinity yokedemeyiz, onun yerine çağah garanti çıkmıyor award harfine denk gelebilir
                 tileCount--;
         
             for (int i = 0; i < tileCount; i++)

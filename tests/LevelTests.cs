@@ -250,6 +250,8 @@ public class LevelTests
 	{
 		ExampleSession s = Play(1, 0.1);
 		Assert.Contains("KaragozText: Merhaba! Ben Karagöz.", s.Run("show"));
+		// a tap on a letter is not one on the guide
+		Assert.Contains("KaragozText: Merhaba! Ben Karagöz.", s.Run("tap 1 6", "show"));
 		string show = s.Run("tap 3 -1", "show");
 		Assert.DoesNotContain("Merhaba", show);
 		Assert.Contains("KaragozText: ", show);
