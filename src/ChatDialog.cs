@@ -136,7 +136,7 @@ public class ChatDialog : MonoBehaviour
 
     IEnumerator LoadFPicRoutine(LoadPictureCallback Callback, string imgUrl, Image image)
     {
-        WWW www = new WWW(imgUrl);
+        using WWW www = new WWW(imgUrl);
         yield return www;
         Callback(www.texture, imgUrl, image);
     }

@@ -96,18 +96,25 @@ public class FBConnectManagerScript : MonoBehaviour
 		FB.LogInWithReadPermissions(permissions, HandleResultLogin);
 	}
 
-	private void CallFBLoginForPublish()
+	private bool CallFBLoginForPublish()
 	{
-		// Asks for publish_actions only when the current token lacks it. Success goes through
-		// HandleResultLogin like a normal login.
+		// Asks for publish_actions only when the current token lacks it, and tells whether it has
+		// it. Once it is granted, the score is posted; the connect dialog is not opened again, as
+		// the save that asks may come just before a scene switch, which would leave it blocking
+		// the next scene's dialogs.
 		if (Utilities.ToCommaSeparateList (AccessToken.CurrentAccessToken.Permissions).Contains ("publish_actions")) {
 			Debug.Log ("have publish actions");
+			return true;
 		} else {
 			Debug.Log("no publish actions");
 			List<string> permissions = new List<string>();
 			permissions.Add ("publish_actions");
 
-			FB.LogInWithPublishPermissions (permissions, HandleResultLogin);
+			FB.LogInWithPublishPermissions (permissions, result => {
+				if (FB.IsLoggedIn && Utilities.ToCommaSeparateList (AccessToken.CurrentAccessToken.Permissions).Contains ("publish_actions"))
+					PostScore ();
+			});
+			return false;
 		}
 	}
 
@@ -181,7 +188,7 @@ public class FBConnectManagerScript : MonoBehaviour
 
 		for (int i = 0; i < _friendsScoresArrayList.Count; i++)
 		{
-			if (_friendsScoresArrayList [i].gameObject != null) {
+			if (_friendsScoresArrayList [i] != null) {
 				Destroy (_friendsScoresArrayList [i].gameObject);
 			}
 		}
@@ -242,7 +249,7 @@ public class FBConnectManagerScript : MonoBehaviour
 			// Places the friend marker 15 units right of and 2 units above the level marker.
 			FriendScoreItem scoreItem = Instantiate(_friendScorePrefab, new Vector3(t.position.x + 15f, t.position.y + 2f, t.position.z), Quaternion.Euler(0f, 0f, 0f)) as FriendScoreItem;
 
-			scoreItem.transform.lossyScale.Set (1f, 1f, 1f);
+			scoreItem.transform.localScale = new Vector3 (1f, 1f, 1f);
 
 			scoreItem._score = scoreLevel;
 
@@ -277,7 +284,9 @@ public class FBConnectManagerScript : MonoBehaviour
 		if (!FB.IsInitialized || !FB.IsLoggedIn)
 			return;
 
-		CallFBLoginForPublish ();
+		// Without publish permission the score is posted once it is granted.
+		if (!CallFBLoginForPublish ())
+			return;
 
 		int currLevel = Player.instance._currLevel;
 
@@ -358,7 +367,8 @@ public class FBConnectManagerScript : MonoBehaviour
 		if (!string.IsNullOrEmpty (result.RawResult)) {
 			dict = Json.Deserialize (result.RawResult) as Dictionary<string, object>;
 
-			if (!dict.ContainsKey ("data")) {
+			if (dict == null || !dict.ContainsKey ("data")) {
+				SetRequestButtonNotifications ();
 				return;
 			}
 
@@ -554,7 +564,7 @@ public class FBConnectManagerScript : MonoBehaviour
 
 	private IEnumerator LoadFPicRoutine(LoadPictureCallback Callback, string imgUrl, Image image)
 	{
-		WWW www = new WWW (imgUrl);
+		using WWW www = new WWW (imgUrl);
 		yield return www;
 		Callback (www.texture, imgUrl, image);
 	}
@@ -562,6 +572,10 @@ public class FBConnectManagerScript : MonoBehaviour
 	private delegate void LoadPictureCallback(Texture2D texture, string imgUrl, Image image);
 	private void CallBackImage(Texture2D texture, string imgUrl, Image image)
 	{	
+		// The item may have been destroyed by a refetch meanwhile.
+		if (image == null)
+			return;
+
 		// A null texture starts the download again with the same URL and image.
 		if (texture == null) {		
 			StartCoroutine (LoadFPicRoutine (CallBackImage, imgUrl, image));

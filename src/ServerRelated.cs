@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ServerRelated {
     /// <summary>
+    /// The longest a blocking request holds the game before it counts as failed.
+    /// </summary>
+    const int TimeoutSeconds = 5;
+
+    /// <summary>
     /// Sunucuya bağlanıp levelNo'ya göre textasset'i olarak json formatında
     /// içeriği verir.
     /// </summary>
@@ -13,13 +18,15 @@ public class ServerRelated {
     public static string GetLevelFromServer(int levelNo) {
         string url = "http://game.example/levels/level_" + levelNo + ".json";
         WWW w = new WWW(url);
-        // Busy-waits on the calling thread until the request completes, so nothing else in the
-        // frame runs until the server answers or the request fails.
-        while (!w.isDone) {
+        // Busy-waits on the calling thread until the request completes, or for at most
+        // TimeoutSeconds, so nothing else in the frame runs until the server answers, the request
+        // fails or the time is up.
+        System.DateTime deadline = System.DateTime.Now.AddSeconds(TimeoutSeconds);
+        while (!w.isDone && System.DateTime.Now < deadline) {
         }
-        // On any error the message is logged and an empty string is returned, so callers must
-        // treat an empty result as failure.
-        if (w.error != null) {
+        // On any error or time-out the message is logged and an empty string is returned, so
+        // callers must treat an empty result as failure.
+        if (!w.isDone || w.error != null) {
             Logger.Log(w.error);
             return string.Empty;
         
@@ -66,11 +73,12 @@ public class ServerRelated {
         f.AddField("last_message_id", lmid);
 
         WWW w =  new WWW(url, f);
-        while (!w.isDone) {
+        System.DateTime deadline = System.DateTime.Now.AddSeconds(TimeoutSeconds);
+        while (!w.isDone && System.DateTime.Now < deadline) {
         }
-        // Same blocking wait as above, but a failure here is not logged; only the empty string
+        // Same bounded wait as above, but a failure here is not logged; only the empty string
         // signals it.
-        if (w.error != null) {
+        if (!w.isDone || w.error != null) {
             return string.Empty;
         }
         return w.text;

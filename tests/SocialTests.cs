@@ -78,6 +78,9 @@ public class SocialTests
 		Assert.Contains("Level_4 open, you\n", shown);
 		Assert.Contains("Level_5 locked\n", shown);
 		Assert.Contains("Level_6 locked, friend at 6 (with picture)", shown);
+		// back from the menu, the friends are shown again
+		shown = s.Run("press FBConnectCloseButton", "press SettingsButton", "press BackButton", "wait 0.5", "press PlayButton", "wait 0.5", "show");
+		Assert.Contains("Level_3 open, friend at 3 (with picture)", shown);
 	}
 
 	[Fact]
@@ -101,6 +104,8 @@ public class SocialTests
 		s.Run(LogIn);
 		Assert.Contains("[fb] score of Oyuncu: 1", s.Run(ToLevel1));
 		Assert.Contains("\"1000\": 1", File.ReadAllText(Path.Combine(s.DataDir, "facebook.json")));
+		// the permission asked on the way leaves no dialog blocking the level's
+		Assert.Contains("dialogs: ChatDialog", s.Run("press ChatButton", "show"));
 	}
 
 	[Fact]
@@ -167,9 +172,9 @@ public class SocialTests
 			+ "{\"id\":2,\"level_no\":2,\"nick\":\"Mehmet\",\"fbId\":\"2002\",\"message\":\"Selam\",\"date\":\"\"}]", "facebook.json", Store("\"1000\":2", ""));
 		string chat = Path.Combine(s.DataDir, "chat.json");
 		s.Run(LogIn);
-		// the map adopts level 2 and posts it, which asks for publish permission
+		// the map adopts level 2 and posts it once publish permission is granted
 		s.Run(ToMap);
-		s.Run("press FBConnectCloseButton", "press Level_1", "wait 1");
+		s.Run("press Level_1", "wait 1");
 		File.WriteAllText(chat, File.ReadAllText(chat).TrimEnd(']') + ",{\"id\":3,\"level_no\":1,\"nick\":\"Zeynep\",\"fbId\":\"2003\",\"message\":\"Yeni\",\"date\":\"\"}]");
 		string shown = s.Run("press ChatButton", "show");
 		Assert.Contains("ChatMessage: Merhaba", shown);

@@ -3,7 +3,8 @@
 //   "me": the id of the player who logs in; "users": id -> name; "friends": the player's friends' ids;
 //   "scores": id -> score (the level reached); "requests": app requests {id, from, to, data, message},
 //   "me/apprequests" lists those to "me", FB.AppRequest adds "r<n>_<to>" from "me" for each receiver.
-// Callbacks arrive on a later frame (StubHost.Post); pictures are served by host graph.facebook.example.
+// Callbacks arrive on a later frame (StubHost.Post); a request goes with the token of the moment it is
+// made, and posting a score needs publish_actions; pictures are served by host graph.facebook.example.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -142,10 +143,12 @@ namespace Facebook.Unity
 			Console.WriteLine("[fb] logged out");
 		}
 
+		/// <summary>Sent with the token of the moment it is called; a score is posted only with publish_actions.</summary>
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
 		{
+			AccessToken token = AccessToken.CurrentAccessToken;
 			Answer(callback, () => {
-				if (!IsLoggedIn)
+				if (token == null)
 					throw new Exception("not logged in");
 				Store s = Load();
 				string[] path = query.TrimStart('/').Split('?')[0].Split('/');
@@ -160,6 +163,8 @@ namespace Facebook.Unity
 				}
 				else if (method == HttpMethod.POST && edge == "scores")
 				{
+					if (!new List<string>(token.Permissions).Contains("publish_actions"))
+						throw new Exception("(#200) Requires extended permission: publish_actions");
 					s.scores[id] = int.Parse(formData["score"]);
 					Console.WriteLine("[fb] score of " + s.users[id] + ": " + s.scores[id]);
 					answer = new { success = true };

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Component (a part of a GameObject) and Behaviour (a component
-// that can be enabled and disabled).
+// Stand-in for the Unity engine: Component (a part of a GameObject), Behaviour (a component
+// that can be enabled and disabled) and the exception for a destroyed one.
 using System;
 
 namespace UnityEngine
@@ -8,7 +8,10 @@ namespace UnityEngine
 	{
 		internal GameObject _go;
 
-		public GameObject gameObject { get { return _go; } }
+		/// <summary>
+		/// As in Unity, reading it from a destroyed component throws.
+		/// </summary>
+		public GameObject gameObject { get { if (_destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it."); return _go; } }
 		public Transform transform { get { return _go._transform; } }
 		public string tag { get { return _go.tag; } set { _go.tag = value; } }
 		public bool CompareTag(string tag) { return _go.CompareTag(tag); }
@@ -18,6 +21,11 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return _go.GetComponentInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Behaviour : Component
