@@ -85,8 +85,8 @@ public class BoardManagerScript : MonoBehaviour {
 			Logger.Log ("InitializeSpawnPoints");
 			InitializeBoardTiles ();
 			Logger.Log ("initializeboardtiles");
-		}catch(System.Exception excption){
-			Logger.Log ("ERROR:" + excption.Message + " - stack:" + excption.StackTrace);
+		}catch(System.Exception exception){
+			Logger.Log ("ERROR:" + exception.Message + " - stack:" + exception.StackTrace);
 		}
 	}
 

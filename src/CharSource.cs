@@ -30,27 +30,27 @@ public class CharSource : MonoBehaviour
         if (color == CHAR_COLOR.GREEN)
         {
             // Matching is exact and case sensitive against _name.
-            var CharImage = _GREEN_CHARS.Find(ch => ch._name == CharStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _GREEN_CHARS.Find(ch => ch._name == CharStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else if (color == CHAR_COLOR.ORANGE)
         {
-            var CharImage = _ORANGE_CHARS.Find(ch => ch._name == CharStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _ORANGE_CHARS.Find(ch => ch._name == CharStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else if (color == CHAR_COLOR.PINK)
         {
-            var CharImage = _PINK_CHARS.Find(ch => ch._name == CharStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _PINK_CHARS.Find(ch => ch._name == CharStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else
         {
-            var CharImage = _GRAY_CHARS.Find(ch => ch._name == CharStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _GRAY_CHARS.Find(ch => ch._name == CharStr);
+            if (charImage != null)
+                return charImage._image;
         }
         return null;
     }
@@ -62,27 +62,27 @@ public class CharSource : MonoBehaviour
     {
         if (color == CHAR_COLOR.GREEN)
         {
-            var CharImage = _GREEN_NUMS.Find(ch => ch._name == NumStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _GREEN_NUMS.Find(ch => ch._name == NumStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else if (color == CHAR_COLOR.ORANGE)
         {
-            var CharImage = _ORANGE_NUMS.Find(ch => ch._name == NumStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _ORANGE_NUMS.Find(ch => ch._name == NumStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else if (color == CHAR_COLOR.PINK)
         {
-            var CharImage = _PINK_NUMS.Find(ch => ch._name == NumStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _PINK_NUMS.Find(ch => ch._name == NumStr);
+            if (charImage != null)
+                return charImage._image;
         }
         else
         {
-            var CharImage = _GRAY_NUMS.Find(ch => ch._name == NumStr);
-            if (CharImage != null)
-                return CharImage._image;
+            var charImage = _GRAY_NUMS.Find(ch => ch._name == NumStr);
+            if (charImage != null)
+                return charImage._image;
         }
         return null;
     }

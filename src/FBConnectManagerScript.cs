@@ -515,7 +515,7 @@ public class FBConnectManagerScript : MonoBehaviour
 			toList,
 			Util.LIFE_RESPONSE.ToString(),
 			SmartLocalization.LanguageManager.Instance.GetTextValue ("life_send_title"),
-			(FBResult) => { if(string.IsNullOrEmpty(FBResult.Error) && !string.IsNullOrEmpty(FBResult.RawResult)) {													
+			(result) => { if(string.IsNullOrEmpty(result.Error) && !string.IsNullOrEmpty(result.RawResult)) {													
 					// Requests are deleted only on a successful, non-empty result. A cancelled or
 					// failed batch keeps its requests but the chain still continues.
 					DeleteRequests(toListReqIds);	

@@ -82,20 +82,14 @@ public class GameAndIndicatorManager : MonoBehaviour {
 		SetMoves (Player.instance._playingLevel._moves.ToString ());
 	}
 
-	/// <summary>
-	/// Despite the name, spends one move.
-	/// </summary>
-	public void IncreaseMoves(){
+	public void DecreaseMoves(){
 		Player.instance._playingLevel._moves--;
 		SetMoves (Player.instance._playingLevel._moves.ToString ());
 	}
 
-    /// <summary>
-    /// Spends incr moves.
-    /// </summary>
-    public void IncreaseMoves(int incr)
+    public void DecreaseMoves(int count)
     {
-        Player.instance._playingLevel._moves-=incr;
+        Player.instance._playingLevel._moves-=count;
         SetMoves(Player.instance._playingLevel._moves.ToString());
     }
 
@@ -229,21 +223,21 @@ public class GameAndIndicatorManager : MonoBehaviour {
 		// DOUBLEWORD needs both targets; each reached target swaps its text for the reached image.
 		if (Player.instance._playingLevel._targetScoreType == Level.SCORETYPE.DOUBLEWORD)
         {
-            bool int1 = false;
-            bool int2 = false;
+            bool targetReached = false;
+            bool target2Reached = false;
             if (Player.instance._playingLevel._score >= Player.instance._playingLevel._targetScore) {
                 _targetScoreText.gameObject.SetActive(false);//main target text off
                 _targetReachedImage.gameObject.SetActive(true);
-                int1 = true;
+                targetReached = true;
             }
             if (Player.instance._playingLevel._score2 >= Player.instance._playingLevel._targetScore2)
             {
                 _targetScoreText2.gameObject.SetActive(false);//main target text off
                 _targetReachedImage2.gameObject.SetActive(true);
-                int2 = true;
+                target2Reached = true;
             }
             // Non-short-circuit & so both goals update their display.
-            return int1 & int2;
+            return targetReached & target2Reached;
         }
         if (Player.instance._playingLevel._score >= Player.instance._playingLevel._targetScore) {
             _targetScoreText.gameObject.SetActive(false);//main target text off
@@ -279,7 +273,7 @@ public class GameAndIndicatorManager : MonoBehaviour {
 			moveCount = 4;
 		}
 		float delay =BoardManager.SetRandomBlaster (moveCount, 1);
-		IncreaseMoves (moveCount);
+		DecreaseMoves (moveCount);
 		// Waits until the last blaster has fired plus one second.
 		Invoke ("CompleteTheLevel", delay + 1);
 	}

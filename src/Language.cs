@@ -97,9 +97,9 @@ public class Language : MonoBehaviour{
             // scale. A letter holding 3 of 50 tracked pieces is at 6%, so with frequency 7.5 it is
             // accepted.
             float letterBoardFreq = GetLetterBoardFreq(returnLetter._letter);
-            float letterActualFreg = _lettersActualFreq[returnLetter._letter];
+            float letterActualFreq = _lettersActualFreq[returnLetter._letter];
 
-            if(letterBoardFreq < letterActualFreg)
+            if(letterBoardFreq < letterActualFreq)
             {
                 _lettersBoardCount[returnLetter._letter]++;
                 return returnLetter;

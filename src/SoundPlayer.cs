@@ -13,23 +13,23 @@ public class SoundPlayer : StateMachineBehaviour {
         // plays it.
         if (time == 0)
         {
-            AudioSource ad = animator.gameObject.GetComponent<AudioSource>();
-            ad.clip = clip;
-            ad.PlayDelayed(delay);
+            AudioSource audioSource = animator.gameObject.GetComponent<AudioSource>();
+            audioSource.clip = clip;
+            audioSource.PlayDelayed(delay);
         }
         animator.SetBool("isRepeatEnable", isRepeatEnable);
     }
 
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        AudioSource ad = animator.gameObject.GetComponent<AudioSource>();
+        AudioSource audioSource = animator.gameObject.GetComponent<AudioSource>();
 
         if (time == 1)
         {
-            ad.clip = clip;
-            ad.PlayDelayed(delay);
+            audioSource.clip = clip;
+            audioSource.PlayDelayed(delay);
         }
-        if (!ad.isPlaying)
+        if (!audioSource.isPlaying)
         {
             // When nothing is playing after exit, the animator parameter is set to the opposite of
             // the field.

@@ -309,7 +309,7 @@ public class TileObject : MonoBehaviour
 
     public void CreateAndSendLetter(int x,int y)
     {
-        Language randomWord = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
+        Language language = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
 
         Vector3 newPos = this.transform.localPosition;
         // z is -5 so created objects are placed in front of the tile at z 0; bubbles use -9 to sit
@@ -317,7 +317,7 @@ public class TileObject : MonoBehaviour
         newPos.z = -5;
         LetterObject letter = (LetterObject)Instantiate(_letterPrefab, newPos, Quaternion.identity);
 
-        letter.SetLetter(randomWord.GetRandomLetter());
+        letter.SetLetter(language.GetRandomLetter());
         letter.SetCoordinates(x,y);
         letter.transform.parent = this.transform.parent;
 
@@ -338,7 +338,7 @@ public class TileObject : MonoBehaviour
 
     public void CreateALockedLetterForOwn(string letterStr)
     {
-        Language randomWord = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
+        Language language = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
 
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
@@ -347,11 +347,11 @@ public class TileObject : MonoBehaviour
         // An empty or null string means a random letter from the Language source.
         if (string.IsNullOrEmpty(letterStr))
         {
-            letter.SetLetter(randomWord.GetRandomLetter());
+            letter.SetLetter(language.GetRandomLetter());
         }
         else
         {
-            letter.SetLetter(randomWord.GetLetter(letterStr));
+            letter.SetLetter(language.GetLetter(letterStr));
         }
         letter._isLocked = true;
         letter.SetLockedView();
@@ -361,7 +361,7 @@ public class TileObject : MonoBehaviour
 
     public void CreateALetterForOwn(string letterStr,bool isExPoint)
     {
-        Language randomWord = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
+        Language language = (Language)GameObject.FindGameObjectWithTag("CharSource").GetComponent(typeof(Language));
 
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
@@ -369,11 +369,11 @@ public class TileObject : MonoBehaviour
 
         if (string.IsNullOrEmpty(letterStr))
         {
-            letter.SetLetter(randomWord.GetRandomLetter());
+            letter.SetLetter(language.GetRandomLetter());
         }
         else
         {
-            letter.SetLetter(randomWord.GetLetter(letterStr));
+            letter.SetLetter(language.GetLetter(letterStr));
         }
         letter._isExtraPoint = isExPoint;
         letter.SetUnselected();

@@ -110,8 +110,8 @@ public class TouchController : MonoBehaviour
 
         // Only the topmost collider at the point is returned; a touch between colliders gives
         // null.
-        Collider2D var = Physics2D.OverlapPoint(touchPos);
-        if (var)
+        Collider2D hit = Physics2D.OverlapPoint(touchPos);
+        if (hit)
         {
             try
             {
@@ -120,7 +120,7 @@ public class TouchController : MonoBehaviour
             {
                 return null;
             }
-            return var;
+            return hit;
         }
         return null;
     }

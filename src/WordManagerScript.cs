@@ -146,7 +146,7 @@ public class WordManagerScript : MonoBehaviour
 
 
             GameManager.SetWord(string.Empty);
-            GameManager.IncreaseMoves();
+            GameManager.DecreaseMoves();
             AddScore(0, false, _letterList.Count);
             int tileCount = _letterList.Count;
             // With 5 to 10 letters the last tile survives, because SetAwardToLetter places a
@@ -190,7 +190,7 @@ public class WordManagerScript : MonoBehaviour
 			Fabric.Answers.Answers.LogCustom(eventName, customData);
 			
             GameManager.SetWord(string.Empty);
-            GameManager.IncreaseMoves();
+            GameManager.DecreaseMoves();
             AddScore(0, false, _letterList.Count);
             int tileCount = _letterList.Count;
             if (tileCount > 4 && tileCount < 11) // yakında award çıkacağı için son elemanı infinity yokedemeyiz, onun yerine çağah garanti çıkmıyor award harfine denk gelebilir
@@ -416,9 +416,9 @@ public class WordManagerScript : MonoBehaviour
         }
         return false;
     }
-    public bool IsContainsEndsWith(string prefix)
+    public bool IsContainsEndsWith(string suffix)
     {
-        if (_wordList.Any(i => i.EndsWith(prefix)))
+        if (_wordList.Any(i => i.EndsWith(suffix)))
         {
             return true;
         }

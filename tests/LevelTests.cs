@@ -166,7 +166,7 @@ public class LevelTests
 	public void RunningOutOfMovesOpensTheDialogAndCloseGoesToTheMap()
 	{
 		ExampleSession s = Play(5, 0.5);
-		s.Run("press GameManager IncreaseMoves 19");
+		s.Run("press GameManager DecreaseMoves 19");
 		string show = s.Run("swipe 1 6 2 6 3 6", "show");
 		Assert.Contains("dialogs: MovesOverDialog\n", show);
 		Assert.Contains("MovesOverMessage: Hamlen bitti! 9 altına 4 hamle al.", show);
@@ -177,13 +177,13 @@ public class LevelTests
 	public void BuyGivesFourMovesForNineGoldOrSaysThereIsNotEnoughAndTheAdAndMarketHelp()
 	{
 		ExampleSession s = Play(5, 0.5);
-		s.Run("press GameManager IncreaseMoves 19", "swipe 1 6 2 6 3 6");
+		s.Run("press GameManager DecreaseMoves 19", "swipe 1 6 2 6 3 6");
 		string show = s.Run("press BuyMovesButton", "show");
 		Assert.Contains("dialogs: none", show);
 		Assert.Contains("gold 1,", show);
 		Assert.Contains("moves 4,", show);
 		// 1 gold: the message says so and the dialog stays.
-		show = s.Run("press GameManager IncreaseMoves 4", "press BuyMovesButton", "show");
+		show = s.Run("press GameManager DecreaseMoves 4", "press BuyMovesButton", "show");
 		Assert.Contains("dialogs: MovesOverDialog\n", show);
 		Assert.Contains("MovesOverMessage: Yeterli altının yok!", show);
 		Assert.Contains("moves 0,", show);
@@ -193,7 +193,7 @@ public class LevelTests
 		Assert.Contains("dialogs: none", show);
 		Assert.Contains("moves 4,", show);
 		// The gold market opens in its place and gives it back with the gold bought.
-		show = s.Run("press GameManager IncreaseMoves 4", "press MovesOverGoldButton", "show");
+		show = s.Run("press GameManager DecreaseMoves 4", "press MovesOverGoldButton", "show");
 		Assert.Contains("dialogs: GoldMarket\n", show);
 		Assert.Contains("GoldMarketCoins: 1\n", show);
 		show = s.Run("press Buy10Button", "press GoldMarketCloseButton", "show");
