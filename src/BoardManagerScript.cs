@@ -41,7 +41,7 @@ public class BoardManagerScript : MonoBehaviour {
 		}
 			
 		//프리팹에서 레벨 객체를 생성하고 레벨정보를 로드한다.
-		Level level = (Level)Instantiate (_levelPrefab, new Vector3 (1000, 1000, 0), Quaternion.identity);
+		Level level = Instantiate (_levelPrefab, new Vector3 (1000, 1000, 0), Quaternion.identity);
 		// The level number must be set before LoadLevel, which reads it.
 		level._levelNo = Player.instance._playingLevelNo;
 		bool loadLevelResult = level.LoadLevel ();
@@ -101,7 +101,7 @@ public class BoardManagerScript : MonoBehaviour {
 				// Rows are shifted down by 1.5 cells; with width 7, j=0 gives y=-4.5 and j=8 gives
 				// y=3.5.
 				float y = width / 7 * j + width / 7 / 2 - width / 2 - 3 * width / 7 / 2;
-				TileObject newTile = (TileObject)Instantiate (_tilePrefab, new Vector3 (x, y, -1), Quaternion.identity);
+				TileObject newTile = Instantiate (_tilePrefab, new Vector3 (x, y, -1), Quaternion.identity);
 				newTile.SetCoordinates (i, j);
 				newTile.SetActiveStatus (_levelMatrix [i, j]._active);
 				newTile.transform.parent = _gameCanvas.transform;
@@ -135,7 +135,7 @@ public class BoardManagerScript : MonoBehaviour {
 		_spawnPointList.Clear ();
 		for (int i = 0; i < 7; i++) {
 			float x = width / 7 * i + width / 7 / 2 - width / 2;
-			SpawnPointObject newSpawnPoints = (SpawnPointObject)Instantiate (_spawnPointPrefab, new Vector3(x, y, -1), Quaternion.identity);
+			SpawnPointObject newSpawnPoints = Instantiate (_spawnPointPrefab, new Vector3(x, y, -1), Quaternion.identity);
 			newSpawnPoints._x = i;
 			_spawnPointList.Add (newSpawnPoints);
 			newSpawnPoints.transform.parent = _gameCanvas.transform;

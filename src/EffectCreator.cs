@@ -9,7 +9,7 @@ public class EffectCreator : MonoBehaviour {
     {
         // Depth is always forced to -6, so only x and y of spawnLocation are used.
         spawnLocation.z = -6;
-        GameObject clone = (GameObject)Instantiate(_starbust_3, spawnLocation, Quaternion.identity);
+        GameObject clone = Instantiate(_starbust_3, spawnLocation, Quaternion.identity);
         clone.transform.parent = parent;
     }
 }

@@ -41,7 +41,7 @@ public class FBConnectManagerScript : MonoBehaviour
 
 	void Start ()
 	{
-		_FBButton.GetComponent<Button>().onClick.AddListener(()=>FBButtonClick());
+		_FBButton.onClick.AddListener(()=>FBButtonClick());
 
 		if (FB.IsLoggedIn) {
 			FetchScores ();
@@ -127,8 +127,6 @@ public class FBConnectManagerScript : MonoBehaviour
 	{
 		if (FB.IsInitialized) {
 			FB.ActivateApp ();
-
-			String logMessage = String.Format("OnInitCompleteCalled IsLoggedIn='{0}' IsInitialized='{1}'",FB.IsLoggedIn,FB.IsInitialized);
 		} else {
 			Debug.Log ("Failed to Initialize the Facebook SDK");
 		}
@@ -247,9 +245,9 @@ public class FBConnectManagerScript : MonoBehaviour
 			}
 
 			// Places the friend marker 15 units right of and 2 units above the level marker.
-			FriendScoreItem scoreItem = Instantiate(_friendScorePrefab, new Vector3(t.position.x + 15f, t.position.y + 2f, t.position.z), Quaternion.Euler(0f, 0f, 0f)) as FriendScoreItem;
+			FriendScoreItem scoreItem = Instantiate(_friendScorePrefab, new Vector3(t.position.x + 15f, t.position.y + 2f, t.position.z), Quaternion.identity);
 
-			scoreItem.transform.localScale = new Vector3 (1f, 1f, 1f);
+			scoreItem.transform.localScale = Vector3.one;
 
 			scoreItem._score = scoreLevel;
 
@@ -513,7 +511,7 @@ public class FBConnectManagerScript : MonoBehaviour
 			Facebook.Unity.OGActionType.SEND,
 			Util.LIFE_OBJECT_ID,
 			toList,
-			Util.LIFE_RESPONSE.ToString(),
+			Util.LIFE_RESPONSE,
 			SmartLocalization.LanguageManager.Instance.GetTextValue ("life_send_title"),
 			(result) => { if(string.IsNullOrEmpty(result.Error) && !string.IsNullOrEmpty(result.RawResult)) {													
 					// Requests are deleted only on a successful, non-empty result. A cancelled or

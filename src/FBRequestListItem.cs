@@ -20,7 +20,7 @@ public class FBRequestListItem : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		_tglBtn.GetComponent<Toggle>().onValueChanged.AddListener
+		_tglBtn.onValueChanged.AddListener
 		(delegate(bool state){ToggleClicked(state);});
 	}
 

@@ -301,7 +301,7 @@ public class LetterObject : BaseBoardObject
         }
         else
         {
-            _charImage.transform.localScale = new Vector3(1, 1f, 1);
+            _charImage.transform.localScale = Vector3.one;
         }
     }
 
@@ -403,9 +403,7 @@ public class LetterObject : BaseBoardObject
 
         _isMoving = true;
 
-        float _speedMod = _speed * Time.deltaTime;
-        
-        transform.position = Vector3.MoveTowards(transform.position, destPos, _speedMod);
+        transform.position = Vector3.MoveTowards(transform.position, destPos, _speed * Time.deltaTime);
     }
 
     public void RunLineBlaster()

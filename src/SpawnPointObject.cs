@@ -27,9 +27,7 @@ public class SpawnPointObject : MonoBehaviour {
         // aspect ratio.
         float width = height * Screen.width / Screen.height;
 
-        float width2 = width / 7;
-
-        float scale = width2 / ((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
+        float scale = width / 7 / ((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
         this.GetComponent<RectTransform>().localScale = new Vector3(scale, scale, 1);
     }
 

@@ -67,9 +67,7 @@ public class SpecialObject : BaseBoardObject
 
         _anim.SetTrigger("moveToScore");
 
-        float _speedMod = _speed * Time.deltaTime;
-
-        transform.position = Vector3.MoveTowards(transform.position, destPos, _speedMod);
+        transform.position = Vector3.MoveTowards(transform.position, destPos, _speed * Time.deltaTime);
     }
 
     private void MoveToDestination()
@@ -89,9 +87,7 @@ public class SpecialObject : BaseBoardObject
 
         _isMoving = true;
 
-        float _speedMod = _speed * Time.deltaTime;
-
-        transform.position = Vector3.MoveTowards(transform.position, destPos, _speedMod);
+        transform.position = Vector3.MoveTowards(transform.position, destPos, _speed * Time.deltaTime);
     }
 
     private void CheckAtBottom()

@@ -315,7 +315,7 @@ public class TileObject : MonoBehaviour
         // z is -5 so created objects are placed in front of the tile at z 0; bubbles use -9 to sit
         // in front of letters.
         newPos.z = -5;
-        LetterObject letter = (LetterObject)Instantiate(_letterPrefab, newPos, Quaternion.identity);
+        LetterObject letter = Instantiate(_letterPrefab, newPos, Quaternion.identity);
 
         letter.SetLetter(language.GetRandomLetter());
         letter.SetCoordinates(x,y);
@@ -329,7 +329,7 @@ public class TileObject : MonoBehaviour
 
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
-        SpecialObject special = (SpecialObject)Instantiate(_SpecialPrefab, newPos, Quaternion.identity);
+        SpecialObject special = Instantiate(_SpecialPrefab, newPos, Quaternion.identity);
 
         special.SetCoordinates(x, y);
         special.transform.parent = this.transform.parent;
@@ -342,7 +342,7 @@ public class TileObject : MonoBehaviour
 
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
-        LetterObject letter = (LetterObject)Instantiate(_letterPrefab, newPos, Quaternion.identity);
+        LetterObject letter = Instantiate(_letterPrefab, newPos, Quaternion.identity);
 
         // An empty or null string means a random letter from the Language source.
         if (string.IsNullOrEmpty(letterStr))
@@ -365,7 +365,7 @@ public class TileObject : MonoBehaviour
 
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
-        LetterObject letter = (LetterObject)Instantiate(_letterPrefab, newPos, Quaternion.identity);
+        LetterObject letter = Instantiate(_letterPrefab, newPos, Quaternion.identity);
 
         if (string.IsNullOrEmpty(letterStr))
         {
@@ -387,7 +387,7 @@ public class TileObject : MonoBehaviour
     {
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -9;
-        BubbleObject bubble = (BubbleObject)Instantiate(_bubblePrefab, newPos, Quaternion.identity);
+        BubbleObject bubble = Instantiate(_bubblePrefab, newPos, Quaternion.identity);
         bubble.SetCoordinates(_x, _y);
     }
 
@@ -395,7 +395,7 @@ public class TileObject : MonoBehaviour
     {
         Vector3 newPos = this.transform.localPosition;
         newPos.z = -5;
-        SpecialObject special = (SpecialObject)Instantiate(_SpecialPrefab, newPos, Quaternion.identity);
+        SpecialObject special = Instantiate(_SpecialPrefab, newPos, Quaternion.identity);
         special.SetLocked();
         special.SetCoordinates(_x, _y);
         special.transform.parent = this.transform.parent;

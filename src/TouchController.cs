@@ -83,7 +83,7 @@ public class TouchController : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Collider2D col = checkTouch(Input.mousePosition, "MOUSE");
+                checkTouch(Input.mousePosition, "MOUSE");
                 SuggestManager.SetLastTouchTime(System.DateTime.Now);
             }
         }

@@ -31,7 +31,7 @@ public class WordSuggestDialogScript : MonoBehaviour {
         string word = _wordManager.GetLettersWord();
         if (!string.IsNullOrEmpty(word))
         {
-            _text.text = _wordManager.GetLettersWord();
+            _text.text = word;
         }
     }
     public void Close()
