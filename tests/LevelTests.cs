@@ -7,7 +7,7 @@ using System.Text.Json;
 using Xunit;
 
 /// <summary>
-/// Level play (issue 4) through the example: the words swiped are fixed letters from the level
+/// Level play through the example: the words swiped are fixed letters from the level
 /// files; a word the game picks (the hint) is checked against the game's word list.
 /// </summary>
 public class LevelTests

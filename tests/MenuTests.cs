@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// Issue 3: the menu, the story, the map and the settings, driven through the example.
+/// The menu, the story, the map and the settings, driven through the example.
 /// </summary>
 public class MenuTests
 {

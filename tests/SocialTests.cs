@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Issue 5: Facebook login, progress on the map, lives, requests, chat and word suggestions, as
+/// Facebook login, progress on the map, lives, requests, chat and word suggestions, as
 /// typed into the example.
 /// </summary>
 public class SocialTests
